@@ -97,6 +97,8 @@ namespace LanleVel.Tests
             String[] files = { CreateFile("a.txt"), CreateFile("b.txt") };
             String archive = Path.Combine(folder, "files.zip");
 
+            Assert.Throws<FileNotFoundException>(() => EmailHelper.Send("Thunderbird", files.Concat(new[] { Path.Combine(folder, "missing.txt") }).ToArray(), true, zipFileName: archive));
+            Assert.False(File.Exists(script + ".args"));
             Assert.Equal(EmailResult.Success, EmailHelper.Send("Thunderbird", files, true, zipFileName: archive));
             Assert.Equal(new[] { archive }, Arguments(script));
             Assert.Equal(new[] { "a.txt", "b.txt" }, Entries(archive));

@@ -73,8 +73,8 @@ namespace LanleVel.Controls.EmailManager
         }
 
         /// <summary>
-        /// Reads the default value of an HKLM subkey. Returns empty when the key is absent or the
-        /// value kind is anything but String.
+        /// Reads the default value of an HKLM subkey. Returns empty when the key or its default value
+        /// is absent, or the value kind is anything but String.
         /// </summary>
         private static string TryGetSoftwarePath(string softName)
         {
@@ -91,8 +91,9 @@ namespace LanleVel.Controls.EmailManager
                 if (subKey == null)
                     return String.Empty;
                 obj = subKey.GetValue(String.Empty);
-                // When the default value does not exist, GetValueKind throws, and the error is
-                // rethrown wrapped as "Reading registry error!".
+                // GetValueKind throws when the default value does not exist, so such a key is skipped.
+                if (obj == null)
+                    return String.Empty;
                 valueKind = subKey.GetValueKind(String.Empty);
                 if (valueKind == Microsoft.Win32.RegistryValueKind.String)
                 {
@@ -127,8 +128,8 @@ namespace LanleVel.Controls.EmailManager
 
         /// <summary>
         /// Packs every path into one archive, with entries named by file name alone and folders
-        /// dropped. An empty collection creates no file. Errors are only written to the console and
-        /// not raised to the caller.
+        /// dropped. An empty collection creates no file. Errors are written to the console and
+        /// rethrown, so no client is started with a missing or partial archive.
         /// </summary>
         private static void CreateZipFile(ICollection<String> filePath, string zipFilePath)
         {
@@ -172,6 +173,7 @@ namespace LanleVel.Controls.EmailManager
             catch (Exception ex)
             {
                 Console.WriteLine("Exception during processing {0}", ex);
+                throw;
             }
         }
     }
