@@ -13,14 +13,14 @@ namespace LanleVel.Controls.EmailManager.EmailSender
         /// Launches the client with "/a" and the quoted attachment path. The result of ShellExecute
         /// is not checked, so Success only means the call was made.
         /// </summary>
-        public EmailResult SendEmail(string applicaiton, string files, string to = "", string cc = "", string bcc = "", string subject = "", string body = "")
+        public EmailResult SendEmail(string application, string files, string to = "", string cc = "", string bcc = "", string subject = "", string body = "")
         {
-            if (String.IsNullOrEmpty(applicaiton))
+            if (String.IsNullOrEmpty(application))
                 return EmailResult.NoneArgument;
             String currentPath = AppDomain.CurrentDomain.BaseDirectory;
             String arguments = "/a ";
             arguments += ("\"" + files + "\" ");
-            API.ShellExecute(IntPtr.Zero, "open", applicaiton, arguments, currentPath, ShowCommands.SW_SHOWNORMAL);
+            API.ShellExecute(IntPtr.Zero, "open", application, arguments, currentPath, ShowCommands.SW_SHOWNORMAL);
             return EmailResult.Success;
         }
 

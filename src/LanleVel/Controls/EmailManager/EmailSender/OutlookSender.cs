@@ -9,17 +9,17 @@ namespace LanleVel.Controls.EmailManager.EmailSender
     {
         #region IEmailSender 成员
 
-        public EmailResult SendEmail(string applicaiton, string files, string to = "", string cc = "", string bcc = "", string subject = "", string body = "")
+        public EmailResult SendEmail(string application, string files, string to = "", string cc = "", string bcc = "", string subject = "", string body = "")
         {
-            if (String.IsNullOrEmpty(applicaiton))
+            if (String.IsNullOrEmpty(application))
                 return EmailResult.NoneArgument;
             String currentPath = AppDomain.CurrentDomain.BaseDirectory;
             // /c ipm.note opens a new message, /m carries recipient and text fields, and /a names
             // the attachment. E.g. to "a@b", rest empty: /m "a@b?cc= &bcc= &subject= &body=" /a
             // "file".
-            String argumentss = "/c ipm.note /m " + "\"" + StripQuotes(to) + "?cc=" + StripQuotes(cc) + " &bcc=" + StripQuotes(bcc) + " &subject="
+            String arguments = "/c ipm.note /m " + "\"" + StripQuotes(to) + "?cc=" + StripQuotes(cc) + " &bcc=" + StripQuotes(bcc) + " &subject="
                 + StripQuotes(subject) + " &body=" + StripQuotes(body) + "\" " + "/a " + "\"" + files + "\" ";
-            API.ShellExecute(IntPtr.Zero, "open", applicaiton, argumentss, currentPath, ShowCommands.SW_SHOWNORMAL);
+            API.ShellExecute(IntPtr.Zero, "open", application, arguments, currentPath, ShowCommands.SW_SHOWNORMAL);
             return EmailResult.Success;
         }
 
