@@ -6,7 +6,7 @@ using WinShell;
 namespace LanleVel.Controls.EmailManager.EmailSender
 {
     /// <summary>
-    /// thurderbird邮件发送客户端
+    /// Thunderbird邮件发送客户端
     /// </summary>
     public class ThunderbirdSender : IEmailSender
     {

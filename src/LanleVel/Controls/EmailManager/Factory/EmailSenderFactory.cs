@@ -16,7 +16,7 @@ namespace LanleVel.Controls.EmailManager.Factory
         private const String QQMAIL = "QQmail";
         private const String WPSMAIL = "WPSmail";
         private const String YOMAIL = "YoMail";
-        private const String THUNDERBIRDSENDER = "Thunderbird";
+        private const String THUNDERBIRD = "Thunderbird";
         private const String FLASHMAIL = "Flashmail";
         /// <summary>
         /// Each value is an HKLM subkey whose default value holds an open command or a DefaultIcon
@@ -32,7 +32,7 @@ namespace LanleVel.Controls.EmailManager.Factory
             Email.Add(EmailSenderFactory.OUTLOOK, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\OUTLOOK.exe\\");
             Email.Add(EmailSenderFactory.WPSMAIL, "SOFTWARE\\Classes\\WPSMail.Url.mailto\\DefaultIcon\\");
             Email.Add(EmailSenderFactory.YOMAIL, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\YoMail.exe\\");
-            Email.Add(EmailSenderFactory.THUNDERBIRDSENDER, "SOFTWARE\\Classes\\Thunderbird.Url.mailto\\DefaultIcon\\");
+            Email.Add(EmailSenderFactory.THUNDERBIRD, "SOFTWARE\\Classes\\Thunderbird.Url.mailto\\DefaultIcon\\");
             Email.Add(EmailSenderFactory.FLASHMAIL, "SOFTWARE\\Classes\\mailto\\DefaultIcon\\");
         }
 
@@ -48,7 +48,7 @@ namespace LanleVel.Controls.EmailManager.Factory
                     return new WPSmailSender();
                 case EmailSenderFactory.YOMAIL:
                     return new YoMailSender();
-                case EmailSenderFactory.THUNDERBIRDSENDER:
+                case EmailSenderFactory.THUNDERBIRD:
                     return new ThunderbirdSender();
                 case EmailSenderFactory.FLASHMAIL:
                     return new FlashmailSender();
