@@ -22,10 +22,10 @@ namespace LanleVel.Controls.EmailManager
             foreach (var item in EmailSenderFactory.Email)
             {
                 var emailSender = EmailSenderFactory.BuildSender(item.Key);
-                string obj = TryGetSoftwarePath(item.Key);
-                if (!String.IsNullOrEmpty(obj))
+                string softwarePath = TryGetSoftwarePath(item.Key);
+                if (!String.IsNullOrEmpty(softwarePath))
                 {
-                    string applicationPath = emailSender.ExtractApplicationPath(obj);
+                    string applicationPath = emailSender.ExtractApplicationPath(softwarePath);
                     // Registry command values often quote the executable path, and File.Exists
                     // would not match the quoted string.
                     string replaceString = applicationPath.Replace("\"", "");
@@ -41,10 +41,10 @@ namespace LanleVel.Controls.EmailManager
         public static EmailResult Send(string emailKey, ICollection<string> filePath, bool isZip, string to = "", string cc = "", string bcc = "", string subject = "", string body = "",string zipFileName="")
         {
             var emailSender = EmailSenderFactory.BuildSender(emailKey);
-            string obj = TryGetSoftwarePath(emailKey);
-            // With no registry entry obj is empty. Senders that cut at a space or comma then
+            string softwarePath = TryGetSoftwarePath(emailKey);
+            // With no registry entry softwarePath is empty. Senders that cut at a space or comma then
             // throw; the others pass an empty path, and SendEmail answers NoneArgument.
-            string applicationPath = emailSender.ExtractApplicationPath(obj);
+            string applicationPath = emailSender.ExtractApplicationPath(softwarePath);
             string files = String.Empty;
             if (!isZip)
             {
