@@ -141,7 +141,7 @@ namespace LanleVel.Controls.EmailManager
             {
                 using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipOut = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(System.IO.File.Create(zipFilePath)))
                 {
-                    zipOut.SetLevel(9); // 0 - store only to 9 - means best compression   
+                    zipOut.SetLevel(ICSharpCode.SharpZipLib.Zip.Compression.Deflater.BEST_COMPRESSION); // 0 - store only to 9 - means best compression   
 
                     byte[] buffer = new byte[4096];
 
